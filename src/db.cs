@@ -1,0 +1,61 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+using SYDERO;
+using System.Net.NetworkInformation;
+using System.Data.OleDb;
+using System.Linq.Expressions;
+using System.Net.Sockets;
+
+namespace SYDERO
+{
+    internal class db
+    {
+        public OleDbConnection Connection;
+        public string _filename;
+        public string _conn;
+        public db(string filen)
+        {
+            _filename = filen;
+            _conn = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + filen + ";Jet OleDb:DataBase Password=<database-password>";
+        }
+
+        public void OpenDB()
+        {
+            try
+            {
+                Connection = new OleDbConnection(_conn);
+                Connection.Open();
+            }
+            catch (Exception E)
+            {
+                // Open failures are swallowed, leaving Connection unopened; later queries then
+                // fail in ExeSQL.
+                System.Windows.Forms.MessageBox.Show("");
+            }
+        }
+
+        public void CloseDB()
+        {
+            // Throws if OpenDB was never called, because Connection is only assigned there.
+            Connection.Close();
+        }
+
+        public System.Data.DataSet ExeSQL(string sql)
+        {
+            DataSet ds = new DataSet();
+            try
+            {
+                OleDbDataAdapter odd = new OleDbDataAdapter(sql, Connection);
+                // On any failure the partly filled or empty DataSet is still returned, so callers
+                // cannot tell an error from an empty result.
+                odd.Fill(ds);
+            }
+            catch (Exception E)
+            {
+                System.Windows.Forms.MessageBox.Show("");
+            }
+            return ds;
+        }
+    }
+}

@@ -129,15 +129,14 @@ long WritePrivateProfileString(const char *section, const char *key, const char 
     fixpath(path, sizeof path, file);
     t = load(path, &n);
     find(t, n, section, key, &p);
-    at = cut = p.vb >= 0 ? p.vb : p.sec >= 0 ? p.end : n;
-    if (p.vb >= 0)
-        cut = p.ve;
+    at = p.vb >= 0 ? p.vb : p.sec >= 0 ? p.end : n;
+    cut = p.vb >= 0 ? p.ve : at;
     f = fopen(path, "wb");
     if (!f) {
         free(t);
         return 0;
     }
-    ok = fwrite(t, 1, at, f) == (size_t)at;
+    fwrite(t, 1, at, f);
     if (p.vb >= 0)
         fputs(val, f);
     else {
@@ -147,8 +146,8 @@ long WritePrivateProfileString(const char *section, const char *key, const char 
             fprintf(f, "[%s]\r\n", section);
         fprintf(f, "%s=%s\r\n", key, val);
     }
-    ok = fwrite(t + cut, 1, n - cut, f) == (size_t)(n - cut) && ok;
-    ok = !ferror(f) && ok;
+    fwrite(t + cut, 1, n - cut, f);
+    ok = !ferror(f);
     ok = fclose(f) == 0 && ok;
     free(t);
     return ok;

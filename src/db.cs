@@ -29,9 +29,8 @@ namespace SYDERO
             }
             catch (Exception E)
             {
-                // Open failures are swallowed, leaving Connection unopened; later queries then
-                // fail in ExeSQL.
                 System.Windows.Forms.MessageBox.Show("");
+                throw;
             }
         }
 
@@ -47,13 +46,12 @@ namespace SYDERO
             try
             {
                 OleDbDataAdapter odd = new OleDbDataAdapter(sql, Connection);
-                // On any failure the partly filled or empty DataSet is still returned, so callers
-                // cannot tell an error from an empty result.
                 odd.Fill(ds);
             }
             catch (Exception E)
             {
                 System.Windows.Forms.MessageBox.Show("");
+                throw;
             }
             return ds;
         }

@@ -44,7 +44,7 @@ namespace SYDERO
         {
             string filepackage = @"\TOEC\OEP3050DN\SYDALIA_NET_Param.ini";
 
-            bool fileExits = true;
+            bool fileExits = false;
 
             if (File.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + filepackage))
             {
@@ -59,8 +59,6 @@ namespace SYDERO
             }
             
 
-            // The flag starts true, so the write happens even when no file was found, against the
-            // relative path; the API then creates the file relative to the working directory.
             if (fileExits)
                 WritePrivateProfileString("Scan", "IsOver", value, filepackage);
         }

@@ -50,11 +50,11 @@ namespace SYDERO
             Assert.Equal("", INIFileUtil.IniReadSNMPDevIfOver());
 
             Directory.CreateDirectory("/TOEC/OEP3050DN");
+            File.WriteAllText("/TOEC/OEP3050DN/SYDALIA_NET_Param.ini", "");
             try
             {
                 INIFileUtil.IniWriteSNMPDevIfOver("1");
                 Assert.Equal("1", INIFileUtil.IniReadSNMPDevIfOver());
-                Assert.True(File.Exists("/TOEC/OEP3050DN/SYDALIA_NET_Param.ini"));
             }
             finally
             {

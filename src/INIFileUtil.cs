@@ -23,16 +23,16 @@ namespace SYDERO
         {
             string filepackage = @"\GB1403Series_udpr.ini";
 
-            bool fileExits = false;
+            bool fileExists = false;
 
             // The device list is written only when the INI already sits beside the executing
             // assembly; otherwise the value is silently dropped.
             if (File.Exists(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + filepackage))
             {
-                fileExits = true;
+                fileExists = true;
                 filepackage = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + filepackage;
             }
-            if (fileExits)
+            if (fileExists)
                 WritePrivateProfileString("mdns", "wlan_devices", value, filepackage);
         }
 
@@ -44,22 +44,22 @@ namespace SYDERO
         {
             string filepackage = @"\TOEC\OEP3050DN\SYDALIA_NET_Param.ini";
 
-            bool fileExits = false;
+            bool fileExists = false;
 
             if (File.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + filepackage))
             {
                 filepackage = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles) + filepackage;
-                fileExits = true;
+                fileExists = true;
             }
 
             else if (File.Exists(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + filepackage))
             {
                 filepackage = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + filepackage;
-                fileExits = true;
+                fileExists = true;
             }
             
 
-            if (fileExits)
+            if (fileExists)
                 WritePrivateProfileString("Scan", "IsOver", value, filepackage);
         }
         /// <summary>

@@ -27,7 +27,7 @@ namespace SYDERO
                 Connection = new OleDbConnection(_conn);
                 Connection.Open();
             }
-            catch (Exception E)
+            catch (Exception)
             {
                 System.Windows.Forms.MessageBox.Show("");
                 throw;
@@ -48,7 +48,7 @@ namespace SYDERO
                 OleDbDataAdapter odd = new OleDbDataAdapter(sql, Connection);
                 odd.Fill(ds);
             }
-            catch (Exception E)
+            catch (Exception)
             {
                 System.Windows.Forms.MessageBox.Show("");
                 throw;
